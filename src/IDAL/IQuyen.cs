@@ -1,0 +1,64 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using DALVORIA.Database;
+using BRAMETO.Entity;
+
+namespace BRAMETO.IDAL
+{
+	/// <summary>
+	/// Class thao tac voi table Quyen.
+	/// Date: 23/04/2013
+	/// </summary>
+	public interface IQuyen
+	{	
+		/// <summary>
+		/// Lay toan bo du lieu cua table Quyen trong CSDL
+		/// </summary>
+		/// <returns>IList<QuyenEntity></returns>
+		IList<QuyenEntity> SelectAll();
+		
+		/// <summary>
+		/// Tim kiem thong tin trong CSDL theo dieu kien
+		/// </summary>
+		/// <param name="whereClause">Dieu kien tim kiem thong tin</param>
+		/// <param name="orderBy">Dieu kien sap xep ket qua tra ve</param>
+		/// <returns>IList<QuyenEntity></returns>
+		IList<QuyenEntity> SelectByCondition(string whereClause, string orderBy);
+
+		/// <summary>
+		/// Lay du lieu tu CSDL theo dieu kien
+		/// </summary>
+		/// <param name="whereClause">Dieu kien lay thong tin</param>
+		/// <param name="orderBy">Dieu kien sap xep ket qua tra ve</param>
+		/// <returns>DataSet</returns>
+		DataSet SelectTableByCondition(string whereClause, string orderBy);
+		
+		/// <summary>
+		/// Lay thong tin doi tuong tu CSDL
+		/// </summary>
+		/// <param name="keys">Cac khoa chinh</param>
+		/// <returns>QuyenEntity</returns>
+		QuyenEntity GetQuyen( int maQuyen);
+
+		/// <summary>
+		/// Xoa thong tin doi tuong trong CSDL
+		/// </summary>
+		/// <param name="keys">Cac khoa chinh</param>
+		void DeleteQuyen(int maQuyen);
+		
+		/// <summary>
+		/// Xoa thong tin doi tuong trong CSDL theo dieu kien
+		/// </summary>
+		/// <param name="whereClause">Dieu kien xoa</param>
+		void DeleteQuyenByCondition(string whereClause);
+		
+		/// <summary>
+		/// Luu thong tin doi tuong xuong CSDL
+		/// </summary>
+		/// <param name="entity">Doi tuong can luu</param>
+		/// <returns>QuyenEntity - Doi tuong vua luu</returns>
+		QuyenEntity SaveQuyen(QuyenEntity entity);
+	}
+}
