@@ -28,4 +28,15 @@ namespace BRAMETO.Common
         public const int MaNCCReturn = 2;
         public const int MaKhoHN = 4;
     }
+
+    /// <summary>
+    /// Loại chỉ tiêu: giá trị của ChiTieu.LoaiChiTieu (chỉ tiêu theo nhóm mặt hàng, khách hàng
+    /// hoặc tuyến).
+    /// </summary>
+    public enum LoaiChiTieu
+    {
+        MatHang = 1,
+        KhachHang = 2,
+        Tuyen = 3
+    }
 }

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using DALVORIA.Database;
 using BRAMETO.Entity;
 
 namespace BRAMETO.IDAL

@@ -6,7 +6,6 @@ using System.Data;
 using System.Data.SqlClient;
 using BRAMETO.Common;
 using BRAMETO.IDAL;
-using BRAMETO.Library;
 
 namespace BRAMETO.SQLServerDAL
 {

@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using BRAMETO.Entity;
-using DALVORIA.Database;
 using BRAMETO.Common;
 using BRAMETO.IDAL;
 
