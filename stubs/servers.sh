@@ -14,7 +14,7 @@ PROJ="$ROOT/stubs/SqlServer"
 DLL="$PROJ/bin/Release/net10.0/SqlServer.dll"
 
 sql() { mariadb --no-defaults --protocol=socket --socket="$(cat "$STATE/dir")/mysql.sock" -u root \
-          --default-character-set=utf8mb4 "$@"; }
+          --default-character-set=utf8mb4 --init-command="SET NAMES utf8mb4 COLLATE utf8mb4_unicode_ci" "$@"; }
 
 wait_port() { # port seconds pidfile
   for _ in $(seq 1 $(( $2 * 5 ))); do

@@ -424,6 +424,7 @@ new SqlParameter("@Ten" , ten),
                     SqlText(ten)), "").Tables[0];
                 dtOption.Columns["MaTuyen"].ColumnName = "MaDoiTuong";
                 dtOption.Columns["TenTuyen"].ColumnName = "Ten";
+                dtOption.Columns.Add("Code", typeof(string), "Ten");
             }
 
 
@@ -433,7 +434,7 @@ new SqlParameter("@Ten" , ten),
             dtViewTarget.Columns.Add("Ten", typeof(string));
             dtViewTarget.Columns.Add("ThisMonth", typeof(double));
             dtViewTarget.Columns.Add("ChiTieu", typeof(double));
-            dtViewTarget.Columns.Add("PCThisMonth", typeof(double));
+            dtViewTarget.Columns.Add("PCThisMonth", typeof(string));
             dtViewTarget.Columns.Add("P6MA", typeof(double));
             dtViewTarget.Columns.Add("P3MA", typeof(double));
             dtViewTarget.Columns.Add("PCP6MA", typeof(string));
@@ -478,7 +479,7 @@ new SqlParameter("@Ten" , ten),
 
                 if (dvTarget.Count > 0)
                 {
-                    revenueTarget = Common.Common.ParseDouble(rvt["ChiTieu"] + "");
+                    revenueTarget = Common.Common.ParseDouble(dvTarget[0]["ChiTieu"] + "");
                     rvt["ChiTieu"] = revenueTarget;
                 }
 
@@ -513,7 +514,7 @@ new SqlParameter("@Ten" , ten),
                 rvt["P3MA"] = threeMA;
                 rvt["P6MA"] = sixMA;
                 if (revenueTarget != 0)
-                    rvt["PCThisMonth"] = (int)(thisMonth / revenueTarget) + "%";
+                    rvt["PCThisMonth"] = (int)(thisMonth / revenueTarget * 100) + "%";
 
                 if (threeMA != 0)
                     rvt["PCP3MA"] = (int)(thisMonth / threeMA * 100) + "%";
@@ -559,6 +560,7 @@ new SqlParameter("@Ten" , ten),
                     SqlText(ten)), "").Tables[0];
                 dtOption.Columns["MaTuyen"].ColumnName = "MaDoiTuong";
                 dtOption.Columns["TenTuyen"].ColumnName = "Ten";
+                dtOption.Columns.Add("Code", typeof(string), "Ten");
             }
 
 
@@ -678,6 +680,7 @@ new SqlParameter("@Ten" , ten),
                     SqlText(ten)), "").Tables[0];
                 dtOption.Columns["MaTuyen"].ColumnName = "MaDoiTuong";
                 dtOption.Columns["TenTuyen"].ColumnName = "Ten";
+                dtOption.Columns.Add("Code", typeof(string), "Ten");
             }
 
 
@@ -965,7 +968,7 @@ new SqlParameter("@TenTKCT" , tenTKCT),
             foreach (DataRow row in ds.Tables[0].Rows)
             {
                 long maNhomMHCon = long.Parse(row["MaNhomMH"].ToString());
-                DataSet dsCon = Report_DoanhThuNhomMH(maNhomMHCon, where, order);
+                DataSet dsCon = Report_DoanhThuNhomMHCIF(maNhomMHCon, where, order);
                 double doanhthu = (double)row["DoanhThu"];
                 double doanhthuban = (double)row["DoanhThuBan"];
                 double dtstd = (double)row["DoanhThuStandard"];
@@ -1541,7 +1544,6 @@ new SqlParameter("@TenTKCT" , tenTKCT),
                     new SqlParameter("@Thang",thang)};
             DataSet ds = SqlHelper.ExecuteDataset(strSQLConn, CommandType.Text, "Select dbo.[fun_GetDUDK](@TK, @Thang)", parameters);
             double tyGia = BRAMETO.Common.Common.ParseDouble(ds.Tables[0].Rows[0][0].ToString());
-            tyGia = tyGia > 0 ? tyGia : GetTyGia();
             return tyGia;
         }
 
@@ -1553,7 +1555,6 @@ new SqlParameter("@TenTKCT" , tenTKCT),
                     new SqlParameter("@Thang",thang)};
             DataSet ds = SqlHelper.ExecuteDataset(strSQLConn, CommandType.Text, "Select dbo.[fun_GetDUCK](@TK, @Thang)", parameters);
             double tyGia = BRAMETO.Common.Common.ParseDouble(ds.Tables[0].Rows[0][0].ToString());
-            tyGia = tyGia > 0 ? tyGia : GetTyGia();
             return tyGia;
         }
 

@@ -445,10 +445,11 @@ sealed class Session(TcpClient tcp, int spid)
         byte final = type == 0x03 ? DONEPROC : DONE;
         try
         {
-            if (my == null || my.State != ConnectionState.Open) { my?.Dispose(); my = new MySqlConnection(MyConnString); my.Open(); }
+            if (my == null || my.State != ConnectionState.Open) { my?.Dispose(); my = OpenMy(); }
             if ((status & 0x08) != 0) // RESETCONNECTION of a pooled connection (0x10, SKIPTRAN, keeps everything)
             {
                 my.ResetConnectionAsync().GetAwaiter().GetResult(); // also rolls back an open transaction
+                SetCollation(my);
                 txId = 0;
                 Env(18, [], []);
             }
@@ -480,11 +481,19 @@ sealed class Session(TcpClient tcp, int spid)
         Flush(true);
     }
 
+    /// <summary>Literals and variables take the database's collation, as its columns do.</summary>
+    static MySqlConnection OpenMy() { var c = new MySqlConnection(MyConnString); c.Open(); SetCollation(c); return c; }
+    static void SetCollation(MySqlConnection c)
+    {
+        using var cmd = new MySqlCommand("SET collation_connection = utf8mb4_unicode_ci", c);
+        cmd.ExecuteNonQuery();
+    }
+
     void Login(byte[] d)
     {
         int requested = BinaryPrimitives.ReadInt32LittleEndian(d.AsSpan(8));
         int size = requested == 0 ? 4096 : Math.Clamp(requested, 512, 32767);
-        try { my = new MySqlConnection(MyConnString); my.Open(); }
+        try { my = OpenMy(); }
         catch (Exception e)
         {
             w.Tok(0xAA, t => { t.I32(18456); t.U8(1); t.U8(14); t.USVar("Login failed: MariaDB: " + e.Message); t.BVar("BRAMETO"); t.BVar(""); t.I32(1); });
