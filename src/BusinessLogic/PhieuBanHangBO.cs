@@ -65,33 +65,39 @@ namespace BRAMETO.BusinessLogic
                                                 IList<ChiTietPhieuBanHangEntity> lstChiTiet,
                                                 IList<ChiTietPhieuBanHangEntity> lstChiTietDel)
         {
-            using (TransactionScope scope = new TransactionScope())
+            try
             {
-                // The connection manager's own transaction is opened inside the scope. It must be
-                // ended before scope.Complete.
-                SQLConnectionManager.BeginTransaction();
-
-                // The returned entity carries the key assigned by the database. The lines below
-                // depend on that key.
-                entity = dal.SavePhieuBanHang(entity);
-                for (int i = 0; i < lstChiTiet.Count; i++)
+                using (TransactionScope scope = new TransactionScope())
                 {
-                    // Only lines that are not yet attached take the new header key. Lines that
-                    // already have a key keep it.
-                    if (lstChiTiet[i].MaPhieuBH == 0)
-                        lstChiTiet[i].MaPhieuBH = entity.MaPhieuBH;
-                    // The saved line replaces the list item, so the caller's list ends up holding
-                    // the stored keys.
-                    lstChiTiet[i] = ChiTietPhieuBanHangBO.SaveChiTietPhieuBanHang(lstChiTiet[i]);
-                }
+                    // The connection manager's own transaction is opened inside the scope. It is
+                    // ended in the finally below, after the scope, also when a save throws.
+                    SQLConnectionManager.BeginTransaction();
 
-                foreach (ChiTietPhieuBanHangEntity x in lstChiTietDel)
-                {
-                    ChiTietPhieuBanHangBO.DeleteChiTietPhieuBanHang(x.MaCTPhieuBH);
-                }
+                    // The returned entity carries the key assigned by the database. The lines below
+                    // depend on that key.
+                    entity = dal.SavePhieuBanHang(entity);
+                    for (int i = 0; i < lstChiTiet.Count; i++)
+                    {
+                        // Only lines that are not yet attached take the new header key. Lines that
+                        // already have a key keep it.
+                        if (lstChiTiet[i].MaPhieuBH == 0)
+                            lstChiTiet[i].MaPhieuBH = entity.MaPhieuBH;
+                        // The saved line replaces the list item, so the caller's list ends up holding
+                        // the stored keys.
+                        lstChiTiet[i] = ChiTietPhieuBanHangBO.SaveChiTietPhieuBanHang(lstChiTiet[i]);
+                    }
 
+                    foreach (ChiTietPhieuBanHangEntity x in lstChiTietDel)
+                    {
+                        ChiTietPhieuBanHangBO.DeleteChiTietPhieuBanHang(x.MaCTPhieuBH);
+                    }
+
+                    scope.Complete();
+                }
+            }
+            finally
+            {
                 SQLConnectionManager.EndTransaction();
-                scope.Complete();
             }
 
         }
