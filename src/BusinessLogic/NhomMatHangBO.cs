@@ -70,18 +70,26 @@ namespace BRAMETO.BusinessLogic
         {
             // The TransactionScope makes the whole list delete atomic. If any delete throws,
             // Complete is never reached and all earlier deletes roll back.
-            using (TransactionScope tran = new TransactionScope())
+            try
             {
-                // The manager's transaction is opened inside the scope and closed before Complete,
-                // so the connection it uses enlists in the ambient transaction. Keep this order.
-                SQLConnectionManager.BeginTransaction();
-                // An empty list commits an empty transaction. A null list throws before any delete
-                // runs.
-                foreach (NhomMatHangEntity item in lst)
-                    dal.DeleteNhomMatHang(item.MaNhomMH);
+                using (TransactionScope tran = new TransactionScope())
+                {
+                    // The manager's transaction is opened inside the scope, so the connection it
+                    // uses enlists in the ambient transaction. Keep this order.
+                    SQLConnectionManager.BeginTransaction();
+                    // An empty list commits an empty transaction. A null list throws before any
+                    // delete runs.
+                    foreach (NhomMatHangEntity item in lst)
+                        dal.DeleteNhomMatHang(item.MaNhomMH);
 
+                    tran.Complete();
+                }
+            }
+            finally
+            {
+                // Closed only once the scope has committed or rolled back (Mono's SqlClient fails
+                // the commit of a connection closed earlier), and also after a failed delete.
                 SQLConnectionManager.EndTransaction();
-                tran.Complete();
             }
         }
 

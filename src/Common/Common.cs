@@ -362,11 +362,11 @@ namespace BRAMETO.Common
             for (i = 1; i <= vnstr.Length; i++)
             {
                 hasc = false;
-                // Except at the last character, a lookahead exists. The final character is
-                // appended unmapped in the else branch.
-                if (i < vnstr.Length)
+                // Except at the last character, a lookahead exists. The final character has
+                // none, so it is mapped on its own below.
+                if (i <= vnstr.Length)
                 {
-                    tstr = vnstr.Substring(i, 1);
+                    tstr = i < vnstr.Length ? vnstr.Substring(i, 1) : "";
                     // The lookahead is a tone or diacritic marker. The base letter before it and
                     // this marker are consumed together.
                     if (tstr == "ù" || tstr == "ø" || tstr == "û" || tstr == "õ" || tstr == "ï" || tstr == "ê" || tstr == "é" || tstr == "è" || tstr == "ú" || tstr == "ü" || tstr == "ë" || tstr == "â" || tstr == "á" || tstr == "à" || tstr == "å" || tstr == "ã" || tstr == "ä" || tstr == "Ù" || tstr == "Ø" || tstr == "Û" || tstr == "Õ" || tstr == "Ï" || tstr == "Ê" || tstr == "É" || tstr == "È" || tstr == "Ú" || tstr == "Ü" || tstr == "Ë" || tstr == "Â")
@@ -765,12 +765,6 @@ namespace BRAMETO.Common
                     {
                         i++;
                     }
-                }
-                else
-                {
-                    // Only reached when i equals the length, which means the last character was
-                    // not consumed as part of a pair.
-                    ustr = ustr + vnstr[vnstr.Length-1];    
                 }
             }
             return ustr;
