@@ -786,11 +786,11 @@ BEGIN
   DROP TEMPORARY TABLE tmp_PhatSinhKho;
 END //
 
--- Đóng kho tháng của p_Ngay (Thang = yyyyMM) cho khoảng [Tu, Den]: ghi lại LichSuTonKho
+-- Đóng kho tháng của p_Ngay (Thang = MMyyyy, như CanDoi) cho khoảng [Tu, Den]: ghi lại LichSuTonKho
 -- (đầu kỳ, nhập, xuất, cuối kỳ) mọi mặt hàng/kho có phát sinh và dòng DongKho; trả về lịch sử tháng đó.
 CREATE OR REPLACE PROCEDURE usp_extend_UpdateLichSuTonKhoTheoThang(IN p_Ngay DATETIME, IN p_Tu DATETIME, IN p_Den DATETIME)
 BEGIN
-  DECLARE v_Thang VARCHAR(6) DEFAULT DATE_FORMAT(p_Ngay, '%Y%m');
+  DECLARE v_Thang VARCHAR(6) DEFAULT DATE_FORMAT(p_Ngay, '%m%Y');
   CALL usp_extend_PhatSinhKho(NULL, NULL, p_Den);
   DELETE FROM LichSuTonKho WHERE Thang = v_Thang;
   DELETE FROM DongKho WHERE Thang = v_Thang;
@@ -813,9 +813,9 @@ BEGIN
   SET @sql = CONCAT('SELECT LichSuTonKho.MaLSTK, LichSuTonKho.MaMH, MatHang.Code, MatHang.TenMH, LichSuTonKho.Thang, ',
     'LichSuTonKho.MaKho, Kho.TenKho, LichSuTonKho.DauKy, LichSuTonKho.Nhap, LichSuTonKho.Xuat, LichSuTonKho.CuoiKy ',
     'FROM LichSuTonKho LEFT JOIN MatHang ON MatHang.MaMH = LichSuTonKho.MaMH LEFT JOIN Kho ON Kho.MaKho = LichSuTonKho.MaKho ',
-    'WHERE LichSuTonKho.Thang BETWEEN ', QUOTE(DATE_FORMAT(p_Tu, '%Y%m')), ' AND ', QUOTE(DATE_FORMAT(p_Den, '%Y%m')),
+    'WHERE CONCAT(RIGHT(LichSuTonKho.Thang, 4), LEFT(LichSuTonKho.Thang, 2)) BETWEEN ', QUOTE(DATE_FORMAT(p_Tu, '%Y%m')), ' AND ', QUOTE(DATE_FORMAT(p_Den, '%Y%m')),
     ' AND (', IF(IFNULL(p_WhereCondition, '') = '', '1=1', p_WhereCondition), ')',
-    ' ORDER BY ', IF(IFNULL(p_OrderByExpression, '') = '', 'LichSuTonKho.Thang, MatHang.Code, LichSuTonKho.MaKho', p_OrderByExpression));
+    ' ORDER BY ', IF(IFNULL(p_OrderByExpression, '') = '', 'RIGHT(LichSuTonKho.Thang, 4), LEFT(LichSuTonKho.Thang, 2), MatHang.Code, LichSuTonKho.MaKho', p_OrderByExpression));
   PREPARE stmt FROM @sql;
   EXECUTE stmt;
   DEALLOCATE PREPARE stmt;

@@ -348,7 +348,7 @@ namespace BRAMETO.Tests
             DataTable closed = GeneralDAL.DongKho(new DateTime(year, 3, 15), m1, m1End).Tables[0];
             Assert.Equal(2, closed.Rows.Cast<DataRow>().Count(r => (long)r["MaMH"] == mh.MaMH));
             GeneralDAL.DongKho(new DateTime(year, 4, 15), m2, m2End);
-            string t1 = year + "03", t2 = year + "04";
+            string t1 = "03" + year, t2 = "04" + year;
             Assert.Single(DongKhoBO.SelectByCondition("Thang='" + t1 + "'", ""));
             Assert.Equal(m2End, DongKhoBO.SelectByCondition("Thang='" + t2 + "'", "").Single().DenNgay);
 
