@@ -160,6 +160,11 @@ namespace BRAMETO.Tests
             NewKH(p + "X5", "Khác", "", "");
             Assert.Equal(p + "X6", GeneralDAL.GetNewCodeKH(p + "X"));
             Assert.Equal(p + "11", GeneralDAL.GetNewCodeKH(p));
+            // A code that starts with a digit: the number begins at its first character.
+            string d = "8" + Rnd.Next(100000, 999999);
+            NewKH(d + "7", "Số", "", "");
+            Assert.Equal((int.Parse(d + "7") + 1).ToString(), GeneralDAL.GetNewCodeKH(d));
+            KhachHangBO.DeleteKhachHangByCondition("K.Code = N'" + d + "7'");
 
             KhachHangBO.DeleteKhachHangByCondition("K.Code like N'" + p + "%'");
             Assert.Equal(p + "1", GeneralDAL.GetNewCodeKH(p));

@@ -1370,17 +1370,17 @@ new SqlParameter("@TenTKCT" , tenTKCT),
             string maxCode = ds.Tables[0].Rows[0][0].ToString();
 
             string phanso = "";
-            int pos = 0;
+            int pos = -1;
             for (int i = 0; i < maxCode.Length; i++)
             {
                 if (maxCode[i] >= '0' && maxCode[i] <= '9')
                 {
                     phanso += maxCode[i];
-                    if (pos == 0) pos = i;
+                    if (pos == -1) pos = i;
                 }
             }
             int maxNumber = Common.Common.ParseInt(phanso) + 1;
-            string result = maxCode.Substring(0, pos) + maxNumber;
+            string result = maxCode.Substring(0, Math.Max(pos, 0)) + maxNumber;
             return result;
         }
 
