@@ -188,8 +188,7 @@ BEGIN
   SELECT CT.MaCTPhieuBH, CT.MaPhieuBH, CT.MaMH, CT.MaKho, CT.MaGia, CT.Gia, CT.MaDVT, CT.SLDat,
     CT.SLBan, CT.VAT, CT.Tax, CT.LoaiCK, CT.ChietKhau, CT.MaCTKM, CT.MaNguoiTao, CT.NgayTao,
     CT.MaNguoiSua, CT.NgaySua, MH.Code AS CodeMH, MH.TenMH, D.TenDVT, K.TenKho,
-    CT.SLBan * CT.Gia * (1 + CT.Tax)
-      - IF(CT.LoaiCK = 0, CT.SLBan * CT.Gia * CT.ChietKhau, CT.ChietKhau) AS TongTien
+    fun_GiaTriDongBH(CT.SLBan, CT.Gia, CT.Tax, CT.LoaiCK, CT.ChietKhau) AS TongTien
   FROM ChiTietPhieuBanHang CT
     LEFT JOIN MatHang MH ON MH.MaMH = CT.MaMH
     LEFT JOIN DonViTinh D ON D.MaDVT = CT.MaDVT
@@ -202,8 +201,7 @@ END //
 CREATE OR REPLACE PROCEDURE usp_SelectChiTietPhieuBanHangsTheoNhomByMaPH(IN p_MaPhieuBH BIGINT)
 BEGIN
   SELECT MH.MaNhomMH, N.TenNhomMH, SUM(CT.SLBan) AS SLBan,
-    SUM(CT.SLBan * CT.Gia * (1 + CT.Tax)
-      - IF(CT.LoaiCK = 0, CT.SLBan * CT.Gia * CT.ChietKhau, CT.ChietKhau)) AS TongTien
+    SUM(fun_GiaTriDongBH(CT.SLBan, CT.Gia, CT.Tax, CT.LoaiCK, CT.ChietKhau)) AS TongTien
   FROM ChiTietPhieuBanHang CT
     LEFT JOIN MatHang MH ON MH.MaMH = CT.MaMH
     LEFT JOIN NhomMatHang N ON N.MaNhomMH = MH.MaNhomMH
@@ -230,12 +228,20 @@ BEGIN
   RETURN CONCAT(v_Prefix, IF(v_So < 1000, LPAD(v_So, 3, '0'), v_So));
 END //
 
+-- Giá trị một dòng theo tiền tệ của phiếu (công thức ở đầu tệp).
+CREATE OR REPLACE FUNCTION fun_GiaTriDongBH(p_SLBan DOUBLE, p_Gia DOUBLE, p_Tax DOUBLE, p_LoaiCK INT,
+  p_ChietKhau DOUBLE) RETURNS DOUBLE
+DETERMINISTIC
+BEGIN
+  RETURN p_SLBan * p_Gia * (1 + IFNULL(p_Tax, 0))
+    - IF(p_LoaiCK = 0, p_SLBan * p_Gia * IFNULL(p_ChietKhau, 0), IFNULL(p_ChietKhau, 0));
+END //
+
 -- Giá trị phiếu bán hàng theo tiền tệ của phiếu, tính từ các dòng.
 CREATE OR REPLACE FUNCTION fun_GiaTriPhieuBH(p_MaPhieuBH BIGINT) RETURNS DOUBLE
 READS SQL DATA
 BEGIN
-  RETURN (SELECT IFNULL(SUM(SLBan * Gia * (1 + Tax)
-      - IF(LoaiCK = 0, SLBan * Gia * ChietKhau, ChietKhau)), 0)
+  RETURN (SELECT IFNULL(SUM(fun_GiaTriDongBH(SLBan, Gia, Tax, LoaiCK, ChietKhau)), 0)
     FROM ChiTietPhieuBanHang WHERE MaPhieuBH = p_MaPhieuBH);
 END //
 

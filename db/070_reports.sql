@@ -3,7 +3,7 @@
 -- Conventions:
 --  * Một dòng bán (ChiTietPhieuBanHang CT của PhieuBanHang P) có ba giá trị, quy ra VND
 --    (tiền tệ 1 giữ nguyên, khác nhân TyGia của phiếu = VND cho 1 USD):
---      DoanhThuBan      = giá trị dòng như fun_GiaTriPhieuBH: SLBan*Gia*(1+Tax) - chiết khấu
+--      DoanhThuBan      = giá trị dòng, fun_GiaTriDongBH: SLBan*Gia*(1+Tax) - chiết khấu
 --                         (LoaiCK 0: tỷ lệ, khác: số tiền);
 --      DoanhThu CIF     = SLBan * giá CIF (MatHang_Gia, MaGia = Const.MaGiaCIF = 7) theo đơn vị
 --                         của dòng (GiaQuyDoi..GiaQuyDoi4 như MatHang_GiaBO.GetGiaQuyDoi);
@@ -58,7 +58,7 @@ DETERMINISTIC
 BEGIN
   RETURN CONCAT('SELECT ',
     REPLACE(REPLACE(REPLACE(p_Select,
-      '{BAN}', '((CT.SLBan * CT.Gia * (1 + IFNULL(CT.Tax, 0)) - IF(CT.LoaiCK = 0, CT.SLBan * CT.Gia * IFNULL(CT.ChietKhau, 0), IFNULL(CT.ChietKhau, 0))) * IF(P.MaTienTe = 1, 1, P.TyGia))'),
+      '{BAN}', '(fun_GiaTriDongBH(CT.SLBan, CT.Gia, CT.Tax, CT.LoaiCK, CT.ChietKhau) * IF(P.MaTienTe = 1, 1, P.TyGia))'),
       '{CIF}', '(CT.SLBan * fun_GiaMHVND(CT.MaMH, 7, CT.MaDVT, P.TyGia))'),
       '{STD}', '(CT.SLBan * fun_GiaMHVND(CT.MaMH, CT.MaGia, CT.MaDVT, P.TyGia))'),
     ' FROM ChiTietPhieuBanHang CT JOIN PhieuBanHang P ON P.MaPhieuBH = CT.MaPhieuBH',
@@ -348,8 +348,7 @@ BEGIN
                  ELSE K.MaTuyen END AS SIGNED) MaDoiTuong,
           CAST(YEAR(P.Ngay) AS INT) Nam, CAST(MONTH(P.Ngay) AS INT) Thang,
           IF(p_CIF = 1, CT.SLBan * fun_GiaMHVND(CT.MaMH, 7, CT.MaDVT, P.TyGia),
-             (CT.SLBan * CT.Gia * (1 + IFNULL(CT.Tax, 0)) - IF(CT.LoaiCK = 0, CT.SLBan * CT.Gia * IFNULL(CT.ChietKhau, 0),
-               IFNULL(CT.ChietKhau, 0))) * IF(P.MaTienTe = 1, 1, P.TyGia)) Sale
+             fun_GiaTriDongBH(CT.SLBan, CT.Gia, CT.Tax, CT.LoaiCK, CT.ChietKhau) * IF(P.MaTienTe = 1, 1, P.TyGia)) Sale
         FROM ChiTietPhieuBanHang CT JOIN PhieuBanHang P ON P.MaPhieuBH = CT.MaPhieuBH
           LEFT JOIN MatHang M ON M.MaMH = CT.MaMH LEFT JOIN KhachHang K ON K.MaKH = P.MaKH
         WHERE YEAR(P.Ngay) * 12 + MONTH(P.Ngay) BETWEEN p_Tu AND p_Den) X
@@ -418,8 +417,8 @@ BEGIN
   DROP TEMPORARY TABLE IF EXISTS tmp_SaleCollect;
   CREATE TEMPORARY TABLE tmp_SaleCollect (MaKH BIGINT, Ngay DATETIME, Ban DOUBLE, Thu DOUBLE);
   INSERT INTO tmp_SaleCollect
-  SELECT P.MaKH, P.Ngay, (CT.SLBan * CT.Gia * (1 + IFNULL(CT.Tax, 0)) - IF(CT.LoaiCK = 0,
-      CT.SLBan * CT.Gia * IFNULL(CT.ChietKhau, 0), IFNULL(CT.ChietKhau, 0))) * IF(P.MaTienTe = 1, 1, P.TyGia), 0
+  SELECT P.MaKH, P.Ngay, fun_GiaTriDongBH(CT.SLBan, CT.Gia, CT.Tax, CT.LoaiCK, CT.ChietKhau)
+      * IF(P.MaTienTe = 1, 1, P.TyGia), 0
   FROM ChiTietPhieuBanHang CT JOIN PhieuBanHang P ON P.MaPhieuBH = CT.MaPhieuBH;
   INSERT INTO tmp_SaleCollect
   SELECT P.MaKH, P.Ngay, 0, (IF(C.TKCO LIKE '131%', C.GiaTri, 0) - IF(C.TKNO LIKE '131%', C.GiaTri, 0))
