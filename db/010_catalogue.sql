@@ -547,7 +547,7 @@ END //
 CREATE OR REPLACE PROCEDURE usp_SelectGiasDynamic(IN p_WhereCondition VARCHAR(500), IN p_OrderByExpression VARCHAR(250))
 BEGIN
   SET @sql = CONCAT('SELECT MaGia, TenGia, MaNguoiTao, NgayTao, MaNguoiSua, NgaySua FROM Gia WHERE ',
-    p_WhereCondition, IF(IFNULL(p_OrderByExpression, '') = '', '', CONCAT(' ORDER BY ', p_OrderByExpression)));
+    IF(IFNULL(p_WhereCondition, '') = '', '1=1', p_WhereCondition), IF(IFNULL(p_OrderByExpression, '') = '', '', CONCAT(' ORDER BY ', p_OrderByExpression)));
   PREPARE stmt FROM @sql;
   EXECUTE stmt;
   DEALLOCATE PREPARE stmt;

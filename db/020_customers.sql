@@ -570,7 +570,7 @@ END //
 CREATE OR REPLACE PROCEDURE usp_SelectTienTesDynamic(IN p_WhereCondition VARCHAR(500), IN p_OrderByExpression VARCHAR(250))
 BEGIN
   SET @sql = CONCAT('SELECT MaTienTe, TenTienTe, MaNguoiTao, NgayTao, MaNguoiSua, NgaySua FROM TienTe WHERE ',
-    p_WhereCondition, IF(IFNULL(p_OrderByExpression, '') = '', '', CONCAT(' ORDER BY ', p_OrderByExpression)));
+    IF(IFNULL(p_WhereCondition, '') = '', '1=1', p_WhereCondition), IF(IFNULL(p_OrderByExpression, '') = '', '', CONCAT(' ORDER BY ', p_OrderByExpression)));
   PREPARE stmt FROM @sql;
   EXECUTE stmt;
   DEALLOCATE PREPARE stmt;

@@ -276,7 +276,7 @@ END //
 CREATE OR REPLACE PROCEDURE usp_SelectND_QuyensDynamic(IN p_WhereCondition VARCHAR(500), IN p_OrderByExpression VARCHAR(250))
 BEGIN
   SET @sql = CONCAT('SELECT MaNDQ, MaND, MaQuyen, MaNguoiTao, NgayTao, MaNguoiSua, NgaySua FROM ND_Quyen WHERE ',
-    p_WhereCondition, IF(IFNULL(p_OrderByExpression, '') = '', '', CONCAT(' ORDER BY ', p_OrderByExpression)));
+    IF(IFNULL(p_WhereCondition, '') = '', '1=1', p_WhereCondition), IF(IFNULL(p_OrderByExpression, '') = '', '', CONCAT(' ORDER BY ', p_OrderByExpression)));
   PREPARE stmt FROM @sql;
   EXECUTE stmt;
   DEALLOCATE PREPARE stmt;
@@ -556,7 +556,7 @@ END //
 CREATE OR REPLACE PROCEDURE usp_SelectLogsDynamic(IN p_WhereCondition VARCHAR(500), IN p_OrderByExpression VARCHAR(250))
 BEGIN
   SET @sql = CONCAT('SELECT MaLogs, Ngay, NguoiDung, IP, Action, DienGiai FROM Log WHERE ',
-    p_WhereCondition, IF(IFNULL(p_OrderByExpression, '') = '', '', CONCAT(' ORDER BY ', p_OrderByExpression)));
+    IF(IFNULL(p_WhereCondition, '') = '', '1=1', p_WhereCondition), IF(IFNULL(p_OrderByExpression, '') = '', '', CONCAT(' ORDER BY ', p_OrderByExpression)));
   PREPARE stmt FROM @sql;
   EXECUTE stmt;
   DEALLOCATE PREPARE stmt;

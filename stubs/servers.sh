@@ -14,7 +14,7 @@ PROJ="$ROOT/stubs/SqlServer"
 DLL="$PROJ/bin/Release/net10.0/SqlServer.dll"
 
 sql() { mariadb --no-defaults --protocol=socket --socket="$(cat "$STATE/dir")/mysql.sock" -u root \
-          --default-character-set=utf8mb4 --init-command="SET NAMES utf8mb4 COLLATE utf8mb4_unicode_ci" "$@"; }
+          --default-character-set=utf8mb4 --init-command="SET NAMES utf8mb4 COLLATE utf8mb4_uca1400_as_ci" "$@"; }
 
 wait_port() { # port seconds pidfile
   for _ in $(seq 1 $(( $2 * 5 ))); do
@@ -26,7 +26,7 @@ wait_port() { # port seconds pidfile
 }
 
 load_db() {
-  sql -e "DROP DATABASE IF EXISTS dbo; CREATE DATABASE dbo CHARACTER SET utf8mb4 COLLATE utf8mb4_unicode_ci;"
+  sql -e "DROP DATABASE IF EXISTS dbo; CREATE DATABASE dbo CHARACTER SET utf8mb4 COLLATE utf8mb4_uca1400_as_ci;"
   if [ -d "$ROOT/db" ]; then
     for f in "$ROOT"/db/*.sql; do   # file-name order (LC_ALL=C)
       [ -e "$f" ] || continue
@@ -61,7 +61,7 @@ start() {
   mariadbd --no-defaults --user=root --datadir="$dir/data" --socket="$dir/mysql.sock" \
     --port="$MPORT" --bind-address=127.0.0.1 --skip-name-resolve --pid-file="$dir/mariadbd.pid" \
     --log-error="$dir/error.log" --lower-case-table-names=1 \
-    --character-set-server=utf8mb4 --collation-server=utf8mb4_unicode_ci \
+    --character-set-server=utf8mb4 --collation-server=utf8mb4_uca1400_as_ci \
     --innodb-buffer-pool-size=128M --innodb-lock-wait-timeout=20 --max-connections=500 \
     >/dev/null 2>&1 &
   echo $! > "$STATE/mariadb.pid"

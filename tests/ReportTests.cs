@@ -280,6 +280,19 @@ namespace BRAMETO.Tests
             }
         }
 
+        // Tháng 4/2024: 12/2023 thuộc 6 tháng trước (10-3), không thuộc 3 tháng trước (1-3). CIF B 5000.
+        [Fact]
+        public void RevenueOfAMonthFromJanuaryToJune_CountsLastYearInTheRightAverage()
+        {
+            Data d = new Data();
+            d.Invoice(new DateTime(Y - 1, 12, 5), Const.MaTienTeVND, d.Line(d.B, 1, 2));
+            d.Invoice(new DateTime(Y, 2, 5), Const.MaTienTeVND, d.Line(d.B, 1, 4));
+            d.Invoice(new DateTime(Y, 4, 5), Const.MaTienTeVND, d.Line(d.B, 1, 6));
+            ChiTieuBO.SaveChiTieu(new ChiTieuEntity { LoaiChiTieu = (int)LoaiChiTieu.MatHang, MaDoiTuong = d.R.MaNhomMH, Nam = Y, Thang = 4, ChiTieu = 60000 });
+            DataRow m = Row(GeneralDAL.SelectDoanhThuThang(Y, 4, (int)LoaiChiTieu.MatHang, d.R.Code, ""), "MaDoiTuong", d.R.MaNhomMH);
+            Values(m, "ThisMonth", 30000, "PCThisMonth", "50%", "P3MA", 20000, "P6MA", 15000, "PCP3MA", "150%", "PCP6MA", "200%");
+        }
+
         [Fact]
         public void SaleForecast_AndSaleCollect()
         {

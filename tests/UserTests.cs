@@ -293,6 +293,24 @@ namespace BRAMETO.Tests
             Assert.Empty(LogBO.SelectByCondition("NguoiDung = " + who, ""));
         }
 
+        // An empty (or null) where text lists every row, ordered by the order text when one is given.
+        [Fact]
+        public void EmptyWhere_ListsEveryRow_PricesCurrenciesRightsLog()
+        {
+            NguoiDungEntity nd = NewUser();
+            ND_QuyenBO.SaveND_Quyen(new ND_QuyenEntity { MaND = nd.MaND, MaQuyen = QuyenBO.SaveQuyen(new QuyenEntity { TenQuyen = "Q" + U() }).MaQuyen });
+            LogBO.SaveLog(new LogEntity { Ngay = DateTime.Now, NguoiDung = nd.MaND, Action = "Test" });
+
+            Assert.Equal(GiaBO.SelectAll().Select(x => x.MaGia).OrderBy(x => x), GiaBO.SelectByCondition("", "MaGia").Select(x => x.MaGia));
+            Assert.Equal(GiaBO.SelectAll().Count, GiaBO.SelectTableByCondition(null, null).Tables[0].Rows.Count);
+            Assert.Equal(new[] { "VND", "USD" }, TienTeBO.SelectByCondition(string.Empty, "MaTienTe").Select(x => x.TenTienTe).Take(2));
+            Assert.Equal(TienTeBO.SelectAll().Count, TienTeBO.SelectTableByCondition(string.Empty, "").Tables[0].Rows.Count);
+            Assert.Equal(ND_QuyenBO.SelectAll().Count, ND_QuyenBO.SelectByCondition(string.Empty, "MaNDQ").Count);
+            Assert.Equal(ND_QuyenBO.SelectAll().Count, ND_QuyenBO.SelectTableByCondition(string.Empty, "").Tables[0].Rows.Count);
+            Assert.Equal(LogBO.SelectAll().Count, LogBO.SelectByCondition(string.Empty, "Ngay").Count);
+            Assert.Equal(LogBO.SelectAll().Count, LogBO.SelectTableByCondition(string.Empty, string.Empty).Tables[0].Rows.Count);
+        }
+
         [Fact]
         public void WriteLog_ThroughSqlHelper()
         {

@@ -456,10 +456,8 @@ new SqlParameter("@Ten" , ten),
             DataView dvRevenue = dtRevenue.DefaultView;
 
             int thang3MA = thang - 3;
-            if (thang3MA <= 0)
-                thang3MA = 12 + thang3MA;
 
-            int thang6MA = iMonth;
+            int thang6MA = thang - 6;
 
             foreach (DataRow rvt in dtViewTarget.Rows)
             {
@@ -486,6 +484,8 @@ new SqlParameter("@Ten" , ten),
                 for (int j = 0; j < dvRevenue.Count; j++)
                 {
                     int thangRevenue = Common.Common.ParseInt(dvRevenue[j]["Thang"] + "");
+                    if (thangRevenue > thang)
+                        thangRevenue -= 12; // tháng của năm trước
                     double revenue = Common.Common.ParseDouble(dvRevenue[j]["Sale"] + "");
 
                     if (thangRevenue == thang)

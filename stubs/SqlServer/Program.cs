@@ -485,7 +485,7 @@ sealed class Session(TcpClient tcp, int spid)
     static MySqlConnection OpenMy() { var c = new MySqlConnection(MyConnString); c.Open(); SetCollation(c); return c; }
     static void SetCollation(MySqlConnection c)
     {
-        using var cmd = new MySqlCommand("SET collation_connection = utf8mb4_unicode_ci", c);
+        using var cmd = new MySqlCommand("SET collation_connection = utf8mb4_uca1400_as_ci", c);
         cmd.ExecuteNonQuery();
     }
 
