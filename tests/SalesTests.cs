@@ -169,6 +169,14 @@ namespace BRAMETO.Tests
             }
             Assert.Null(ByCode(h4.Code));
             Assert.Empty(VoucherLines(h4.Code, out x));
+            // An amount discount counts as an amount: 20 less 5 = 15 is over the 10.5 left.
+            PhieuBanHangEntity h5 = s.Header("Q", 2, 15, DateTime.Today);
+            using (BOEvents ev = new BOEvents())
+            {
+                PhieuBanHangBO.SaveFullPhieuBanHang(h5, Table(s.Line(a, 20, 1, loaiCK: 1, ck: 5)), new List<ChiTietPhieuBanHangEntity>());
+                Assert.Equal("Nợ khách hàng quá hạn mức. Không thể xuất bán hàng.", Assert.Single(ev.Errors).Message);
+            }
+            Assert.Null(ByCode(h5.Code));
         }
 
         [Fact]
@@ -242,6 +250,16 @@ namespace BRAMETO.Tests
             Assert.True(l0.MaPhieuBH > 0);
             Assert.Null(ByCode(h0.Code));
             Assert.Empty(ChiTietPhieuBanHangBO.SelectByCondition("MaPhieuBH=" + l0.MaPhieuBH, ""));
+            PhieuEntity x;
+            // A failure while posting also takes away the voucher and its entries.
+            PhieuBanHangEntity h5 = s.Header("W", 2, 1, DateTime.Today);
+            BRAMETO.BusinessLogic.UpdateChiTietComplete late = (o, e) => { if (e.Message == "Cập nhật Kế Toán CT") throw new InvalidOperationException("late"); };
+            PhieuBanHangBO.AfterUpdateChiTiet += late;
+            try { PhieuBanHangBO.SaveFullPhieuBanHang(h5, Table(s.Line(a, 1, 1)), none); }
+            finally { PhieuBanHangBO.AfterUpdateChiTiet -= late; }
+            Assert.Null(ByCode(h5.Code));
+            Assert.Empty(VoucherLines(h5.Code, out x));
+            Assert.Null(x);
 
             PhieuBanHangEntity h2 = s.Header("K", 2, 13, DateTime.Today);
             using (BOEvents ev = new BOEvents())
@@ -249,7 +267,6 @@ namespace BRAMETO.Tests
                 PhieuBanHangBO.SaveFullPhieuBanHangTransaction(h2, Table(s.Line(a, 13, 1)), none);
                 Assert.Equal(1, ev.Done);
             }
-            PhieuEntity x;
             Assert.Equal(13, VoucherLines(h2.Code, out x).Sum(c => c.GiaTri), 6);
             Assert.Equal(ByCode(h2.Code).MaPhieuBH, x.MaCTLienQuan);
 

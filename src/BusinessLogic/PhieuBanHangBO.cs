@@ -157,10 +157,10 @@ namespace BRAMETO.BusinessLogic
                             lstChiTietSai.Add(ent);
                         }
 
-                        // This is the credit-check estimate, with ChietKhau applied as a rate. For
-                        // example, Gia 100, SLBan 2, ChietKhau 0.1 and Tax 0.05 give
-                        // 100*2*(1-0.1+0.05) = 190.
-                        giaTri += ent.Gia * ent.SLBan * (1 - ent.ChietKhau + ent.Tax);
+                        // This is the credit-check estimate. ChietKhau is a rate when LoaiCK is 0 and
+                        // an amount otherwise. For example, with a rate, Gia 100, SLBan 2, ChietKhau
+                        // 0.1 and Tax 0.05 give 100*2*(1-0.1+0.05) = 190.
+                        giaTri += ent.Gia * ent.SLBan * (1 + ent.Tax) - ((ent.LoaiCK == 0) ? (ent.Gia * ent.SLBan * ent.ChietKhau) : ent.ChietKhau);
                     }
                 }
 
@@ -308,12 +308,14 @@ namespace BRAMETO.BusinessLogic
                 // Revert Phieu Ban Hang
                 if (entity.MaPhieuBH == 0)
                 {
-                    if (cloneEntity != null)
-                        DeletePhieuBanHang(cloneEntity.MaPhieuBH);
+                    ChiTietPhieuBO.DeleteChiTietPhieuByCondition("MaPhieu in (Select MaPhieu from Phieu where MaCTLienQuan=" + cloneEntity.MaPhieuBH + " AND Code='X" + EscapeSql(cloneEntity.Code) + "')");
+                    PhieuBO.DeletePhieuByCondition("MaCTLienQuan=" + cloneEntity.MaPhieuBH + " AND Code='X" + EscapeSql(cloneEntity.Code) + "'");
                     foreach (ChiTietPhieuBanHangEntity x in lstChiTietCloned)
                     {
                         ChiTietPhieuBanHangBO.DeleteChiTietPhieuBanHang(x.MaCTPhieuBH);
                     }
+                    if (cloneEntity != null)
+                        DeletePhieuBanHang(cloneEntity.MaPhieuBH);
                 }
                 else
                 {
@@ -430,7 +432,7 @@ namespace BRAMETO.BusinessLogic
                             lstChiTietSai.Add(ent);
                         }
 
-                        giaTri += ent.Gia * ent.SLBan * (1 - ent.ChietKhau + ent.Tax);
+                        giaTri += ent.Gia * ent.SLBan * (1 + ent.Tax) - ((ent.LoaiCK == 0) ? (ent.Gia * ent.SLBan * ent.ChietKhau) : ent.ChietKhau);
                     }
                 }
 
@@ -564,12 +566,14 @@ namespace BRAMETO.BusinessLogic
                 // Revert Phieu Ban Hang
                 if (entity.MaPhieuBH == 0)
                 {
-                    if (cloneEntity != null)
-                        DeletePhieuBanHang(cloneEntity.MaPhieuBH);
+                    ChiTietPhieuBO.DeleteChiTietPhieuByCondition("MaPhieu in (Select MaPhieu from Phieu where MaCTLienQuan=" + cloneEntity.MaPhieuBH + " AND Code='X" + EscapeSql(cloneEntity.Code) + "')");
+                    PhieuBO.DeletePhieuByCondition("MaCTLienQuan=" + cloneEntity.MaPhieuBH + " AND Code='X" + EscapeSql(cloneEntity.Code) + "'");
                     foreach (ChiTietPhieuBanHangEntity x in lstChiTietCloned)
                     {
                         ChiTietPhieuBanHangBO.DeleteChiTietPhieuBanHang(x.MaCTPhieuBH);
                     }
+                    if (cloneEntity != null)
+                        DeletePhieuBanHang(cloneEntity.MaPhieuBH);
                 }
                 else
                 {
