@@ -285,6 +285,8 @@ namespace BRAMETO.Tests
                 Assert.Equal("Ba nghìn dollars lẻ năm cents", TextNumber.NumerToText("3000.05", "dollars", "cents"));
                 Assert.Equal("", TextNumber.NumerToText("0", "đồng", "xu"));
             });
+            // The same text under the Vietnamese culture, whose decimal mark is a comma.
+            InCulture("vi-VN", () => Assert.Equal("Một nghìn đồng năm mươi xu", TextNumber.NumerToText("1,000.5", "đồng", "xu")));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace BRAMETO.Common
 {
@@ -172,7 +173,7 @@ namespace BRAMETO.Common
             for (int i = 0; i < length; i++)
                 k = k + "0";
 
-            return double.Parse(s).ToString(k);
+            return double.Parse(s, CultureInfo.InvariantCulture).ToString(k, CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Hàm format chữ
@@ -191,7 +192,7 @@ namespace BRAMETO.Common
             for (int i = 0; i < point; i++)
                 k = k + "0";
 
-            return double.Parse(s).ToString(k);
+            return double.Parse(s, CultureInfo.InvariantCulture).ToString(k, CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Trả về số chữ
