@@ -120,6 +120,9 @@ namespace BRAMETO.Tests
                 old.SL = 9;
                 TonKhoBO.SaveTonKho(old);
                 Assert.NotEqual(0L, TonKhoBO.GetMatHangTonKho(id["XLTK-D"], 1).MaTK);
+                // A workbook without the stock sheets leaves the stock as it was.
+                Assert.ThrowsAny<Exception>(() => X.ImportTonKho(DataFile("import.xlsx")));
+                Assert.NotEqual(0L, TonKhoBO.GetMatHangTonKho(id["XLTK-D"], 1).MaTK);
 
                 string unknown = X.ImportTonKho(DataFile("tonkho.xlsx"));
 

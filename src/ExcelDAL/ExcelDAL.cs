@@ -66,12 +66,14 @@ namespace BRAMETO.ExcelDAL
         /// <returns>string</returns>
         public static string ImportTonKho(string fileName)
         {
-            BusinessLogic.TonKhoBO.DeleteTonKhoByCondition("1=1"); // Xóa Table tồn kho
-
             string strRetValue = "";
 
             DatabaseInterface db = DatabaseFactory.CreateDatabase(DBMS.OLEDB);
             DataTable result = db.ExecuteDataTable("select * from [KhoClinic$]", CommandType.Text, fileName, 60,"TonKho" , new object[0]);
+            DataTable resultLab = db.ExecuteDataTable("select * from [Lab$]", CommandType.Text, fileName, 60, "TonKho", new object[0]);
+            DataTable resultHaNoi = db.ExecuteDataTable("select * from [KhoHaNoi$]", CommandType.Text, fileName, 60, "TonKho", new object[0]);
+
+            BusinessLogic.TonKhoBO.DeleteTonKhoByCondition("1=1"); // Xóa Table tồn kho
 
 
             //Kho Chính
@@ -100,7 +102,7 @@ namespace BRAMETO.ExcelDAL
 
 
             //Kho Lab
-            result = db.ExecuteDataTable("select * from [Lab$]", CommandType.Text, fileName, 60, "TonKho", new object[0]);
+            result = resultLab;
             foreach (DataRow drv in result.Rows)
             {
                 string strCode = drv["Code"].ToString();
@@ -126,7 +128,7 @@ namespace BRAMETO.ExcelDAL
             }
 
             //Kho Hanoi
-            result = db.ExecuteDataTable("select * from [KhoHaNoi$]", CommandType.Text, fileName, 60, "TonKho", new object[0]);
+            result = resultHaNoi;
             foreach (DataRow drv in result.Rows)
             {
                 string strCode = drv["Code"].ToString();
