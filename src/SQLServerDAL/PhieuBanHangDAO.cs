@@ -396,7 +396,7 @@ namespace BRAMETO.SQLServerDAL
                             ghichu += string.Format("{0} Ton Kho = {1} Ban = {2}*{3} \n", entityMH.Code, tonKho, ctEntity.SLBan, Rate);
                             lstCTSai.Add(ctEntity);
                         }
-                        tongtien += ctEntity.Gia * ctEntity.SLBan * (1 - ctEntity.ChietKhau + ctEntity.Tax);
+                        tongtien += ctEntity.Gia * ctEntity.SLBan * (1 + ctEntity.Tax) - (ctEntity.LoaiCK == 0 ? ctEntity.Gia * ctEntity.SLBan * ctEntity.ChietKhau : ctEntity.ChietKhau);
                     }
                 }
                 if (ghichu != "")
