@@ -104,10 +104,10 @@ namespace BRAMETO.Tests
             Values(mh.Rows[0], "SLBan", 3, "DoanhThu", 250000);
             Values(mh.Rows[1], "SLBan", 1, "DoanhThu", 9000);
 
-            // Nhóm con C1 của R cộng cả nhóm C2 của nó; dòng tổng cộng nhóm và mặt hàng.
+            // Nhóm con C1 của R cộng cả nhóm C2 của nó; dòng tổng cộng chỉ cộng các mặt hàng.
             DataTable t = ReportDAL.DoanhThuMH(d.July, d.R.MaNhomMH, d.July).Tables[0];
             Assert.Equal(4, t.Rows.Count);
-            Values(t.Rows[0], "TenMH", "*Tổng cộng*", "DoanhThu", 518000);
+            Values(t.Rows[0], "TenMH", "*Tổng cộng*", "DoanhThu", 259000);
             Values(t.Rows[1], "Loai", "Nhóm MH", "MaMH", (long)d.C1.MaNhomMH, "Code", d.C1.Code, "DoanhThu", 259000);
             Values(t.Rows[2], "Code", d.A.Code, "DoanhThu", 250000);
             Assert.Equal(DBNull.Value, t.Rows[2]["Loai"]);

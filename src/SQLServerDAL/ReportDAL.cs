@@ -41,10 +41,11 @@ namespace BRAMETO.SQLServerDAL
             tongCong["Code"] = "";
             tongCong["TenMH"] = "*Tổng cộng*";
             tongCong["DoanhThu"] = 0;
-            // The total adds group rows and item rows together. Example: group 100 plus its items
-            // 60 and 40 gives 200.
+            // The total adds item rows only; group rows are skipped. Example: group 100 with its
+            // items 60 and 40 gives 100.
             foreach (DataRow r in mh.Tables[0].Rows)
             {
+                if (r["Loai"].ToString() != "") continue;
                 // An empty DoanhThu counts as 0; any other value must already be a double, or the
                 // cast fails.
                 double t = r["DoanhThu"].ToString() == "" ? 0 : (double)r["DoanhThu"];
