@@ -181,7 +181,7 @@ namespace BRAMETO.BusinessLogic
 
             // For currency 1, the total is divided by the rate so it can be compared with the
             // customer's debt. For example, 190 / TyGia 2 gives 95.
-            if (entity.MaTienTe == 1)
+            if (entity.MaTienTe == Const.MaTienTeVND)
                 giaTri /= entity.TyGia;
             // Kiem tra cong no khach hang
             KhachHangEntity kh = KhachHangBO.GetKhachHang(entity.MaKH);
@@ -449,7 +449,7 @@ namespace BRAMETO.BusinessLogic
                 }
             }
 
-            if (entity.MaTienTe == 1)
+            if (entity.MaTienTe == Const.MaTienTeVND)
                 giaTri /= entity.TyGia;
             // Kiem tra cong no khach hang
             KhachHangEntity kh = KhachHangBO.GetKhachHang(entity.MaKH);

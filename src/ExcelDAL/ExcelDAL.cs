@@ -141,7 +141,7 @@ namespace BRAMETO.ExcelDAL
                     BRAMETO.Entity.TonKhoEntity objEntityKho = new BRAMETO.Entity.TonKhoEntity();
 
                     objEntityKho.MaMH = listMH[0].MaMH;
-                    objEntityKho.MaKho = 4;
+                    objEntityKho.MaKho = Common.Const.MaKhoHN;
                     objEntityKho.SL = dTonKho;
 
                     BusinessLogic.TonKhoBO.SaveTonKho(objEntityKho); // Add  Kho

@@ -410,7 +410,7 @@ namespace BRAMETO.SQLServerDAL
                     return ;
                 }
             }
-            if (entity.MaTienTe == 1)
+            if (entity.MaTienTe == Const.MaTienTeVND)
                 tongtien /= entity.TyGia;
             KhachHangEntity khEntity = khDAO.GetKhachHang(entity.MaKH);
             double No = GeneralDAL.GetNoUSDKH(khEntity.MaKH);

@@ -107,17 +107,17 @@ namespace BRAMETO.SQLServerDAL
                     // Currency 1 is counted as VND and any other as USD. A payment in the other
                     // currency is converted with that payment's own rate: for a USD debt, 230000
                     // VND at rate 23000 counts as 10 USD.
-                    if (mt == 1)
+                    if (mt == Const.MaTienTeVND)
                     {
                         trathuVND += tra;
-                        if (MaTienTe == 2) // trả VND cho công nợ USD
+                        if (MaTienTe == Const.MaTienTeUSD) // trả VND cho công nợ USD
                         {
                             trathuVNDUSD += tra / ty;
                         } 
                     } else
                     {
                         trathuUSD += tra;
-                        if (MaTienTe == 1) // trả USD cho in VND
+                        if (MaTienTe == Const.MaTienTeVND) // trả USD cho in VND
                         {
                             trathuUSDVND += tra*ty;
                         }
@@ -129,7 +129,7 @@ namespace BRAMETO.SQLServerDAL
 
                 // Only the order's own currency gets an amount still owed; the other column stays
                 // 0. Example: 100 USD owed, 50 USD and 230000 VND paid at 23000 leaves 40 USD.
-                if (MaTienTe == 1)
+                if (MaTienTe == Const.MaTienTeVND)
                 {
                     conVND = tv - trathuVND - trathuUSDVND;
                 } else
@@ -141,8 +141,8 @@ namespace BRAMETO.SQLServerDAL
                 r1["STT"] = k;
                 r1["Code"] = code;
                 r1["Ngay"] = BRAMETO.Common.Common.GetDateString(ngay);
-                r1["TriGiaVND"] = MaTienTe == 1 ? tv : 0;
-                r1["TriGiaUSD"] = MaTienTe == 2 ? tv : 0;
+                r1["TriGiaVND"] = MaTienTe == Const.MaTienTeVND ? tv : 0;
+                r1["TriGiaUSD"] = MaTienTe == Const.MaTienTeUSD ? tv : 0;
                 // Paid columns show the raw sums in each currency, without conversion.
                 r1["TraVND"] = trathuVND;
                 r1["TraUSD"] = trathuUSD;
