@@ -280,8 +280,10 @@ namespace BRAMETO.Tests
             Assert.Equal(1, GeneralDAL.GetTyLeQuyDoi(mh.MaMH, chai.MaDVT));
             Assert.Equal(24, GeneralDAL.GetTyLeQuyDoi(mh.MaMH, thung.MaDVT));
             Assert.Equal(6, GeneralDAL.GetTyLeQuyDoi(mh.MaMH, loc.MaDVT));
-            // A unit the item does not have falls back to the exchange rate, as the code does.
-            Assert.Equal(GeneralDAL.GetTyGia(), GeneralDAL.GetTyLeQuyDoi(mh.MaMH, -5));
+            // A unit the item does not have counts as the base unit, not at the exchange rate.
+            TyGiaEntity rate = TyGiaBO.SaveTyGia(new TyGiaEntity { MaTienTe1 = BRAMETO.Common.Const.MaTienTeUSD, MaTienTe2 = BRAMETO.Common.Const.MaTienTeVND, Ngay = new DateTime(1760, 1, 1), TyLe = 23000 });
+            Assert.Equal(1, GeneralDAL.GetTyLeQuyDoi(mh.MaMH, -5));
+            TyGiaBO.DeleteTyGia(rate.MaTG);
             MatHang_GiaEntity gia = new MatHang_GiaEntity { MaMH = mh.MaMH, GiaQuyDoi = 10, GiaQuyDoi2 = 230, GiaQuyDoi3 = 58, GiaQuyDoi4 = 99 };
             Assert.Equal(new[] { 10.0, 230, 58, 0 },
                 new[] { chai.MaDVT, thung.MaDVT, loc.MaDVT, -5 }.Select(d => MatHang_GiaBO.GetGiaQuyDoi(gia, d)).ToArray());

@@ -152,6 +152,7 @@ namespace BRAMETO.Tests
             Assert.Equal("Thành phố Hồ Chí Minh", C.VNItoUNICODE("Thaønh phoá Hoà Chí Minh"));
             Assert.Equal("ĐẶNG Ỳ Ưa", C.VNItoUNICODE("ÑAËNG YØ Öa"));
             Assert.Equal("ở đây", C.VNItoUNICODE("ôû ñaây"));
+            Assert.Equal("HỒ ĐẤT", C.VNItoUNICODE("HOÀ ÑAÁT"));
             // The last character is mapped too.
             Assert.Equal("Thứ Tư", C.VNItoUNICODE("Thöù Tö"));
             // A marker after a letter with no case keeps both characters.
@@ -270,6 +271,8 @@ namespace BRAMETO.Tests
                 Assert.Equal("Một triệu hai trăm ba mươi bốn nghìn năm trăm sáu mươi bảy đồng",
                     TextNumber.NumerToText("1234567", "đồng", "xu"));
                 Assert.Equal("Hai tỉ đồng", TextNumber.NumerToText("2,000,000,000", "đồng", "xu"));
+                Assert.Equal("Một nghìn tỉ đồng", TextNumber.NumerToText("1000000000000", "đồng", "xu"));
+                Assert.Equal("Hai nghìn ba trăm bốn mươi lăm tỉ sáu trăm triệu đồng", TextNumber.NumerToText("2345600000000", "đồng", "xu"));
                 Assert.Equal("Một nghìn lẻ năm đồng", TextNumber.NumerToText("-1005", "đồng", "xu"));
                 Assert.Equal("Một trăm mười lăm đồng", TextNumber.NumerToText("115", "đồng", "xu"));
                 Assert.Equal("Hai trăm hai mươi mốt đồng", TextNumber.NumerToText("221", "đồng", "xu"));

@@ -260,6 +260,23 @@ namespace BRAMETO.Tests
             Assert.Null(ByCode(h5.Code));
             Assert.Empty(VoucherLines(h5.Code, out x));
             Assert.Null(x);
+            // A failure while saving an existing invoice puts back its header, lines and voucher.
+            PhieuBanHangEntity h6 = s.Header("R", 2, 5, DateTime.Today);
+            PhieuBanHangBO.SaveFullPhieuBanHang(h6, Table(s.Line(a, 2, 1), s.Line(a, 3, 1)), none);
+            h6 = ByCode(h6.Code);
+            foreach (Action<DataTable, List<ChiTietPhieuBanHangEntity>> save in new Action<DataTable, List<ChiTietPhieuBanHangEntity>>[] {
+                (t, d) => PhieuBanHangBO.SaveFullPhieuBanHang(h6, t, d), (t, d) => PhieuBanHangBO.SaveFullPhieuBanHangTransaction(h6, t, d) })
+            {
+                var stored = ChiTietPhieuBanHangBO.SelectByCondition("MaPhieuBH=" + h6.MaPhieuBH, "Gia");
+                h6.MoTa = "changed";
+                stored[0].SLBan = 4;
+                PhieuBanHangBO.AfterUpdateChiTiet += late;
+                try { save(Table(stored[0], s.Line(a, 9, 1)), new List<ChiTietPhieuBanHangEntity> { stored[1] }); }
+                finally { PhieuBanHangBO.AfterUpdateChiTiet -= late; }
+                Assert.Equal("Phieu R", PhieuBanHangBO.GetPhieuBanHang(h6.MaPhieuBH).MoTa);
+                Assert.Equal(new[] { "2x1", "3x1" }, ChiTietPhieuBanHangBO.SelectByCondition("MaPhieuBH=" + h6.MaPhieuBH, "Gia").Select(l => l.Gia + "x" + l.SLBan).ToArray());
+                Assert.Equal(5, VoucherLines(h6.Code, out x).Sum(c => c.GiaTri), 6);
+            }
 
             PhieuBanHangEntity h2 = s.Header("K", 2, 13, DateTime.Today);
             using (BOEvents ev = new BOEvents())

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Transactions;
 using BRAMETO.DALFactory;
 using BRAMETO.IDAL;
@@ -201,6 +202,9 @@ namespace BRAMETO.BusinessLogic
             // A clone is saved so the caller's entity keeps its original key. That key tells the
             // catch block whether the invoice was new.
             cloneEntity = (PhieuBanHangEntity)entity.Clone();
+            // The stored header and lines, put back when saving an existing invoice fails.
+            PhieuBanHangEntity entityCu = GetPhieuBanHang(entity.MaPhieuBH);
+            IList<ChiTietPhieuBanHangEntity> lstChiTietCu = ChiTietPhieuBanHangBO.SelectByCondition("MaPhieuBH=" + entity.MaPhieuBH, "");
 
             try
             {
@@ -319,17 +323,19 @@ namespace BRAMETO.BusinessLogic
                 }
                 else
                 {
-                    SavePhieuBanHang(entity);
-                    foreach (DataRow row in dtChiTiet.Rows)
+                    SavePhieuBanHang(entityCu);
+                    // Lines this save added go; the stored lines are written back, and one that
+                    // the save deleted is inserted again.
+                    foreach (ChiTietPhieuBanHangEntity x in lstChiTietCloned)
                     {
-                        if (row["Object"] != DBNull.Value)
-                        {
-                            ChiTietPhieuBanHangEntity ent = (ChiTietPhieuBanHangEntity)row["Object"];
-                            ent.MaPhieuBH = cloneEntity.MaPhieuBH;
-                            ChiTietPhieuBanHangEntity ctCloned = (ChiTietPhieuBanHangEntity)ent.Clone();
-                            ChiTietPhieuBanHangBO.SaveChiTietPhieuBanHang(ctCloned);
-                            lstChiTietCloned.Add(ctCloned);
-                        }
+                        if (!lstChiTietCu.Any(c => c.MaCTPhieuBH == x.MaCTPhieuBH))
+                            ChiTietPhieuBanHangBO.DeleteChiTietPhieuBanHang(x.MaCTPhieuBH);
+                    }
+                    foreach (ChiTietPhieuBanHangEntity ent in lstChiTietCu)
+                    {
+                        if (ChiTietPhieuBanHangBO.GetChiTietPhieuBanHang(ent.MaCTPhieuBH).MaCTPhieuBH == 0)
+                            ent.MaCTPhieuBH = 0;
+                        ChiTietPhieuBanHangBO.SaveChiTietPhieuBanHang(ent);
                     }
 
                     // Revert Chung Tu
@@ -337,52 +343,47 @@ namespace BRAMETO.BusinessLogic
                     PhieuBO.DeletePhieuByCondition("Code='X" + EscapeSql(entity.Code) + "'");
 
                     PhieuEntity newPhieu = new PhieuEntity();
-                    newPhieu.Code = "X" + entity.Code;
+                    newPhieu.Code = "X" + entityCu.Code;
                     newPhieu.DienGiai = "";
-                    newPhieu.MaCTLienQuan = entity.MaPhieuBH;
-                    newPhieu.MaKH = entity.MaKH;
+                    newPhieu.MaCTLienQuan = entityCu.MaPhieuBH;
+                    newPhieu.MaKH = entityCu.MaKH;
                     newPhieu.MaLoaiPhieu = 0;
-                    newPhieu.MaTienTe = entity.MaTienTe;
-                    newPhieu.Ngay = entity.Ngay;
-                    newPhieu.TyGia = entity.TyGia;
+                    newPhieu.MaTienTe = entityCu.MaTienTe;
+                    newPhieu.Ngay = entityCu.Ngay;
+                    newPhieu.TyGia = entityCu.TyGia;
 
                     // Create new Phieu
                     PhieuBO.SavePhieu(newPhieu);
 
                     // Create Chi Tiet Phieu
-                    foreach (DataRow row in dtChiTiet.Rows)
+                    foreach (ChiTietPhieuBanHangEntity ent in lstChiTietCu)
                     {
-                        if (row["Object"] != DBNull.Value)
-                        {
-                            ChiTietPhieuBanHangEntity ent = (ChiTietPhieuBanHangEntity)row["Object"];
-
-                            double chietKhau = (ent.LoaiCK == 0) ? (ent.SLBan * ent.Gia * ent.ChietKhau) : ent.ChietKhau;
-                            giaTri = ent.SLBan * ent.Gia * (1 + ent.Tax) - chietKhau;
-                            double vat = giaTri * ent.VAT / (1 + ent.VAT);
-                            giaTri = giaTri - vat;
+                        double chietKhau = (ent.LoaiCK == 0) ? (ent.SLBan * ent.Gia * ent.ChietKhau) : ent.ChietKhau;
+                        giaTri = ent.SLBan * ent.Gia * (1 + ent.Tax) - chietKhau;
+                        double vat = giaTri * ent.VAT / (1 + ent.VAT);
+                        giaTri = giaTri - vat;
 
 
-                            ChiTietPhieuEntity ctPhieu = new ChiTietPhieuEntity();
-                            ctPhieu.DienGiai = "";
-                            ctPhieu.GiaTri = giaTri;
-                            ctPhieu.MaPhieu = newPhieu.MaPhieu;
+                        ChiTietPhieuEntity ctPhieu = new ChiTietPhieuEntity();
+                        ctPhieu.DienGiai = "";
+                        ctPhieu.GiaTri = giaTri;
+                        ctPhieu.MaPhieu = newPhieu.MaPhieu;
 
-                            ctPhieu.TKCO = "5111";
-                            ctPhieu.TKNO = "1311";
-                            ctPhieu.TyGia = newPhieu.TyGia;
+                        ctPhieu.TKCO = "5111";
+                        ctPhieu.TKNO = "1311";
+                        ctPhieu.TyGia = newPhieu.TyGia;
 
-                            ChiTietPhieuBO.SaveChiTietPhieu(ctPhieu);
+                        ChiTietPhieuBO.SaveChiTietPhieu(ctPhieu);
 
-                            ChiTietPhieuEntity ctPhieu2 = new ChiTietPhieuEntity();
-                            ctPhieu2.DienGiai = "";
-                            ctPhieu2.GiaTri = vat;
-                            ctPhieu2.MaPhieu = newPhieu.MaPhieu;
+                        ChiTietPhieuEntity ctPhieu2 = new ChiTietPhieuEntity();
+                        ctPhieu2.DienGiai = "";
+                        ctPhieu2.GiaTri = vat;
+                        ctPhieu2.MaPhieu = newPhieu.MaPhieu;
 
-                            ctPhieu2.TKCO = "3331";
-                            ctPhieu2.TKNO = "1311";
-                            ctPhieu2.TyGia = newPhieu.TyGia;
-                            ChiTietPhieuBO.SaveChiTietPhieu(ctPhieu2);
-                        }
+                        ctPhieu2.TKCO = "3331";
+                        ctPhieu2.TKNO = "1311";
+                        ctPhieu2.TyGia = newPhieu.TyGia;
+                        ChiTietPhieuBO.SaveChiTietPhieu(ctPhieu2);
                     }
                 }
 
@@ -467,6 +468,9 @@ namespace BRAMETO.BusinessLogic
             TonKhoDAO tokDAO = new TonKhoDAO();
 
             cloneEntity = (PhieuBanHangEntity)entity.Clone();
+            // The stored header and lines, put back when saving an existing invoice fails.
+            PhieuBanHangEntity entityCu = GetPhieuBanHang(entity.MaPhieuBH);
+            IList<ChiTietPhieuBanHangEntity> lstChiTietCu = ChiTietPhieuBanHangBO.SelectByCondition("MaPhieuBH=" + entity.MaPhieuBH, "");
 
             try
             {
@@ -577,17 +581,19 @@ namespace BRAMETO.BusinessLogic
                 }
                 else
                 {
-                    SavePhieuBanHang(entity);
-                    foreach (DataRow row in dtChiTiet.Rows)
+                    SavePhieuBanHang(entityCu);
+                    // Lines this save added go; the stored lines are written back, and one that
+                    // the save deleted is inserted again.
+                    foreach (ChiTietPhieuBanHangEntity x in lstChiTietCloned)
                     {
-                        if (row["Object"] != DBNull.Value)
-                        {
-                            ChiTietPhieuBanHangEntity ent = (ChiTietPhieuBanHangEntity)row["Object"];
-                            ent.MaPhieuBH = cloneEntity.MaPhieuBH;
-                            ChiTietPhieuBanHangEntity ctCloned = (ChiTietPhieuBanHangEntity)ent.Clone();
-                            ChiTietPhieuBanHangBO.SaveChiTietPhieuBanHang(ctCloned);
-                            lstChiTietCloned.Add(ctCloned);
-                        }
+                        if (!lstChiTietCu.Any(c => c.MaCTPhieuBH == x.MaCTPhieuBH))
+                            ChiTietPhieuBanHangBO.DeleteChiTietPhieuBanHang(x.MaCTPhieuBH);
+                    }
+                    foreach (ChiTietPhieuBanHangEntity ent in lstChiTietCu)
+                    {
+                        if (ChiTietPhieuBanHangBO.GetChiTietPhieuBanHang(ent.MaCTPhieuBH).MaCTPhieuBH == 0)
+                            ent.MaCTPhieuBH = 0;
+                        ChiTietPhieuBanHangBO.SaveChiTietPhieuBanHang(ent);
                     }
 
                     // Revert Chung Tu
@@ -595,52 +601,47 @@ namespace BRAMETO.BusinessLogic
                     PhieuBO.DeletePhieuByCondition("Code='X" + EscapeSql(entity.Code) + "'");
 
                     PhieuEntity newPhieu = new PhieuEntity();
-                    newPhieu.Code = "X" + entity.Code;
+                    newPhieu.Code = "X" + entityCu.Code;
                     newPhieu.DienGiai = "";
-                    newPhieu.MaCTLienQuan = entity.MaPhieuBH;
-                    newPhieu.MaKH = entity.MaKH;
+                    newPhieu.MaCTLienQuan = entityCu.MaPhieuBH;
+                    newPhieu.MaKH = entityCu.MaKH;
                     newPhieu.MaLoaiPhieu = 0;
-                    newPhieu.MaTienTe = entity.MaTienTe;
-                    newPhieu.Ngay = entity.Ngay;
-                    newPhieu.TyGia = entity.TyGia;
+                    newPhieu.MaTienTe = entityCu.MaTienTe;
+                    newPhieu.Ngay = entityCu.Ngay;
+                    newPhieu.TyGia = entityCu.TyGia;
 
                     // Create new Phieu
                     PhieuBO.SavePhieu(newPhieu);
 
                     // Create Chi Tiet Phieu
-                    foreach (DataRow row in dtChiTiet.Rows)
+                    foreach (ChiTietPhieuBanHangEntity ent in lstChiTietCu)
                     {
-                        if (row["Object"] != DBNull.Value)
-                        {
-                            ChiTietPhieuBanHangEntity ent = (ChiTietPhieuBanHangEntity)row["Object"];
-
-                            double chietKhau = (ent.LoaiCK == 0) ? (ent.SLBan * ent.Gia * ent.ChietKhau) : ent.ChietKhau;
-                            giaTri = ent.SLBan * ent.Gia * (1 + ent.Tax) - chietKhau;
-                            double vat = giaTri * ent.VAT / (1 + ent.VAT);
-                            giaTri = giaTri - vat;
+                        double chietKhau = (ent.LoaiCK == 0) ? (ent.SLBan * ent.Gia * ent.ChietKhau) : ent.ChietKhau;
+                        giaTri = ent.SLBan * ent.Gia * (1 + ent.Tax) - chietKhau;
+                        double vat = giaTri * ent.VAT / (1 + ent.VAT);
+                        giaTri = giaTri - vat;
 
 
-                            ChiTietPhieuEntity ctPhieu = new ChiTietPhieuEntity();
-                            ctPhieu.DienGiai = "";
-                            ctPhieu.GiaTri = giaTri;
-                            ctPhieu.MaPhieu = newPhieu.MaPhieu;
+                        ChiTietPhieuEntity ctPhieu = new ChiTietPhieuEntity();
+                        ctPhieu.DienGiai = "";
+                        ctPhieu.GiaTri = giaTri;
+                        ctPhieu.MaPhieu = newPhieu.MaPhieu;
 
-                            ctPhieu.TKCO = "5111";
-                            ctPhieu.TKNO = "1311";
-                            ctPhieu.TyGia = newPhieu.TyGia;
+                        ctPhieu.TKCO = "5111";
+                        ctPhieu.TKNO = "1311";
+                        ctPhieu.TyGia = newPhieu.TyGia;
 
-                            ChiTietPhieuBO.SaveChiTietPhieu(ctPhieu);
+                        ChiTietPhieuBO.SaveChiTietPhieu(ctPhieu);
 
-                            ChiTietPhieuEntity ctPhieu2 = new ChiTietPhieuEntity();
-                            ctPhieu2.DienGiai = "";
-                            ctPhieu2.GiaTri = vat;
-                            ctPhieu2.MaPhieu = newPhieu.MaPhieu;
+                        ChiTietPhieuEntity ctPhieu2 = new ChiTietPhieuEntity();
+                        ctPhieu2.DienGiai = "";
+                        ctPhieu2.GiaTri = vat;
+                        ctPhieu2.MaPhieu = newPhieu.MaPhieu;
 
-                            ctPhieu2.TKCO = "3331";
-                            ctPhieu2.TKNO = "1311";
-                            ctPhieu2.TyGia = newPhieu.TyGia;
-                            ChiTietPhieuBO.SaveChiTietPhieu(ctPhieu2);
-                        }
+                        ctPhieu2.TKCO = "3331";
+                        ctPhieu2.TKNO = "1311";
+                        ctPhieu2.TyGia = newPhieu.TyGia;
+                        ChiTietPhieuBO.SaveChiTietPhieu(ctPhieu2);
                     }
                 }
 

@@ -369,7 +369,7 @@ namespace BRAMETO.Common
                     tstr = i < vnstr.Length ? vnstr.Substring(i, 1) : "";
                     // The lookahead is a tone or diacritic marker. The base letter before it and
                     // this marker are consumed together.
-                    if (tstr == "ù" || tstr == "ø" || tstr == "û" || tstr == "õ" || tstr == "ï" || tstr == "ê" || tstr == "é" || tstr == "è" || tstr == "ú" || tstr == "ü" || tstr == "ë" || tstr == "â" || tstr == "á" || tstr == "à" || tstr == "å" || tstr == "ã" || tstr == "ä" || tstr == "Ù" || tstr == "Ø" || tstr == "Û" || tstr == "Õ" || tstr == "Ï" || tstr == "Ê" || tstr == "É" || tstr == "È" || tstr == "Ú" || tstr == "Ü" || tstr == "Ë" || tstr == "Â")
+                    if (tstr == "ù" || tstr == "ø" || tstr == "û" || tstr == "õ" || tstr == "ï" || tstr == "ê" || tstr == "é" || tstr == "è" || tstr == "ú" || tstr == "ü" || tstr == "ë" || tstr == "â" || tstr == "á" || tstr == "à" || tstr == "å" || tstr == "ã" || tstr == "ä" || tstr == "Ù" || tstr == "Ø" || tstr == "Û" || tstr == "Õ" || tstr == "Ï" || tstr == "Ê" || tstr == "É" || tstr == "È" || tstr == "Ú" || tstr == "Ü" || tstr == "Ë" || tstr == "Â" || tstr == "Á" || tstr == "À" || tstr == "Å" || tstr == "Ã" || tstr == "Ä")
                     {
                         hasc = true;
                     }

@@ -21,6 +21,9 @@ namespace BRAMETO.Common
             number=number.Replace("-","");
             number = number.Replace(",", "");
             number = FormatString(number, 12, 2);
+            // Whole groups of three; a group before "tỉ" is read as nghìn tỉ, triệu tỉ.
+            number = number.PadLeft(number.Length + (3 - number.Length % 3) % 3, '0');
+            int shift = number.Length - 15;
 
             string retText = "";
             for (int i = 0; i < number.Length; i = i + 3)
@@ -38,7 +41,9 @@ namespace BRAMETO.Common
 
                     }
                     if (tmp != "")
-                        retText = retText + " " + tmp  + " "  + Level(i);
+                        retText = retText + " " + tmp  + " "  + Level(i - shift);
+                    else if (i == shift && retText != "")
+                        retText = retText + " " + Level(0);
                 }
                 
             }
@@ -60,6 +65,10 @@ namespace BRAMETO.Common
         {
             switch (i / 3)
             {
+                case -2:
+                    return "triệu";
+                case -1:
+                    return "nghìn";
                 case 0:
                     { return "tỉ"; }
                 case 1:

@@ -1584,7 +1584,7 @@ new SqlParameter("@TenTKCT" , tenTKCT),
                     new SqlParameter("@MaDVT",maDVT)};
             DataSet ds = SqlHelper.ExecuteDataset(strSQLConn, CommandType.Text, "Select dbo.[fun_GetTyLeQuyDoiMulti](@MaMH, @MaDVT)", parameters);
             double tyGia = BRAMETO.Common.Common.ParseDouble(ds.Tables[0].Rows[0][0].ToString());
-            tyGia = tyGia > 0 ? tyGia : GetTyGia();
+            tyGia = tyGia > 0 ? tyGia : 1;
             return tyGia;
         }
 
